@@ -1,0 +1,11 @@
+using System;
+
+namespace BlitzenPreview.Common
+{
+    public interface IEditableProperty
+    {
+        string PropertyName { get; }
+
+        Type Type { get; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace BlitzenPreview.Common.SearchableBindingList
+{
+    public enum TransformType
+    {
+        Group,
+        Sort,
+        Filter
+    }
+}

@@ -1,0 +1,7 @@
+namespace BlitzenPreview.Shapes.Renderers
+{
+    public enum ShapeCacheState
+    {
+        Unmodified, Modified, HitTest
+    }
+}

@@ -1,0 +1,7 @@
+namespace BlitzenPreview.UI
+{
+    enum ShapeActionState
+    {
+        None, IsDrawing, IsMoving
+    }
+}
