@@ -35,7 +35,7 @@ namespace BlitzenPreview.Common {
 		/// <param name="end">Point 2 of the segment</param>
 		/// <param name="atDistance">The distance you want the PointF to be from the end of the segment</param>
 		/// <returns></returns>
-		public static Point PointOnLineAt(Point start, Point end, double atDistance) {
+		public static Point PointOnLineAt(this Point start, Point end, double atDistance) {
 			// v points from end toward start and is scaled to unit length, so start and end must
 			// differ.
 			System.Windows.Vector v = start.Subtract(end);
@@ -51,7 +51,7 @@ namespace BlitzenPreview.Common {
 		/// <param name="end">Point 2 of the segment</param>
 		/// <param name="atDistance">The distance you want the PointF to be from the end of the segment</param>
 		/// <returns></returns>
-		public static PointF PointFOnLineAt(PointF start, PointF end, double atDistance) {
+		public static PointF PointFOnLineAt(this PointF start, PointF end, double atDistance) {
 			System.Windows.Vector v = start.Subtract(end);
 			v.Normalize();
 			// Same as PointOnLineAt, but the result keeps its fraction as a float instead of being

@@ -35,7 +35,7 @@ namespace BlitzenPreview.Common
         /// <param name="node">the node to add the point to as a child</param>
         /// <param name="name">the name of the child node</param>
         /// <param name="p">the point to convert</param>
-        public static void SerializePointF(XmlNode node, string name, PointF p)
+        public static void SerializePointF(this XmlNode node, string name, PointF p)
         {
             // X and Y are written with the current culture's number format, so a decimal separator
             // may be a comma or a point; DeserializePointF reads with that same culture.
@@ -60,7 +60,7 @@ namespace BlitzenPreview.Common
             };
         }
 
-        public static PointF DeserializePointF(XmlNode node)
+        public static PointF DeserializePointF(this XmlNode node)
         {
             // Accepts decimal text such as 12.5 in the current culture's format, the same format
             // SerializePointF writes.
@@ -103,7 +103,7 @@ namespace BlitzenPreview.Common
         /// </summary>
         /// <param name="node"></param>
         /// <returns></returns>
-        public static int GetIntValue(XmlNode node)
+        public static int GetIntValue(this XmlNode node)
         {
             // InnerText joins the text of all descendants, so the node must hold nothing but the
             // number.

@@ -3,7 +3,6 @@
  * byte table; it does no validation.
  */
 using System.Drawing;
-using Vixen.Sys;
 
 namespace BlitzenPreview.Common
 {

@@ -53,6 +53,7 @@ namespace BlitzenPreview.UI {
 
 		private void Init() {
          m_textBrush = Brushes.Yellow;
+         m_bulbSize = m_globalSettings.BulbSize;
          if( m_globalSettings.OriginalImage != null ){
             pictureBoxCanvas.Size = m_globalSettings.OriginalImage.Size;
             pictureBoxCanvas.BackgroundImageLayout = ImageLayout.Stretch;
@@ -64,7 +65,7 @@ namespace BlitzenPreview.UI {
          m_channelColors = new Color[ m_channels.Count() - m_startChannel ];
          for( int i = 0; i < m_channelColors.Count(); i++ ) {
             int eventIndex = m_channels[ i + m_startChannel ].OutputChannel;
-            m_channelColors[ eventIndex ] = m_channels[ i ].Color;
+            m_channelColors[ eventIndex ] = m_channels[ i + m_startChannel ].Color;
          }
 		}
 

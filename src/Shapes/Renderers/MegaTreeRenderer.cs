@@ -600,9 +600,9 @@ namespace BlitzenPreview.Shapes.Renderers
             GraphicsPath path = new GraphicsPath();
             path.AddLine(start, end);
             Pen pen = new Pen(Color.White, (float)(layout.Bulbsize * 2));
-            path.Widen(pen);
+            bool hit = path.IsOutlineVisible(p, pen);
             pen.Dispose();
-            return path.IsVisible(p);
+            return hit;
         }
 
         public void Save(XmlNode node)

@@ -105,9 +105,9 @@ namespace BlitzenPreview.Shapes.Renderers
 			GraphicsPath path = new GraphicsPath();
 			path.AddLine(start, end);
 			Pen hitpen = new Pen(Color.White, layout.Bulbsize * 2);
-			path.Widen(hitpen);
+			bool hit = path.IsOutlineVisible(p, hitpen);
 			hitpen.Dispose();
-			return path.IsVisible(p);
+			return hit;
 		}
 
 		public void Save(XmlNode node)

@@ -1,7 +1,0 @@
-namespace BlitzenPreview.Shapes.Renderers
-{
-    public enum ShapeCacheState
-    {
-        Unmodified, Modified, HitTest
-    }
-}
