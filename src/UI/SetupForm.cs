@@ -108,13 +108,13 @@ namespace BlitzenPreview.UI {
 
 		private void pictureBoxCanvas_Paint(object sender, PaintEventArgs e) {
 			foreach (IShape shape in m_shapes) {
-				shape.Draw(e.Graphics, pictureBoxCanvas.Size, shape == m_selectedShape ? Color.FromArgb(192, Color.Red) : Color.FromArgb(128, Color.White), 2);
 				// the bulbs in their channels' colours; getting them also gives the shape the bulb size its hit test uses
 				foreach (var pair in shape.GetScaledBulbs((int)numericUpDownBulbSize.Value, 0, pictureBoxCanvas.Size)) {
 					using (SolidBrush brush = new SolidBrush(m_channels[pair.Key].Color)) {
 						e.Graphics.FillPath(brush, pair.Value);
 					}
 				}
+				shape.Draw(e.Graphics, pictureBoxCanvas.Size, shape == m_selectedShape ? Color.FromArgb(160, Color.Red) : Color.FromArgb(96, Color.White), 2);
 			}
 			if (m_state == ShapeActionState.IsDrawing) {
 				m_tool.Draw(e.Graphics, pictureBoxCanvas.Size, Color.FromArgb(192, Color.Yellow), 2);
@@ -122,8 +122,8 @@ namespace BlitzenPreview.UI {
 		}
 
 		private void pictureBoxCanvas_MouseDown(object sender, MouseEventArgs e) {
-			// the canvas takes no focus: leaving none active sends the keys to the form
-			ActiveControl = null;
+			// the canvas takes the focus, so that the keys below act on its shapes
+			pictureBoxCanvas.Focus();
 			if (e.Button != MouseButtons.Left) return;
 			m_mouseLocation = e.Location;
 			if (m_tool != null) {
@@ -155,8 +155,7 @@ namespace BlitzenPreview.UI {
 		}
 
 		private void SetupForm_KeyDown(object sender, KeyEventArgs e) {
-			// keys typed into the channel filter or an editor are theirs
-			if (ActiveControl != null) return;
+			if (!pictureBoxCanvas.Focused) return;
 			if (e.KeyCode == Keys.Escape && m_state == ShapeActionState.IsDrawing) {
 				m_tool.Cancel();
 				m_state = ShapeActionState.None;
