@@ -65,7 +65,7 @@ namespace BlitzenPreview.UI {
          m_channelColors = new Color[ m_channels.Count() - m_startChannel ];
          for( int i = 0; i < m_channelColors.Count(); i++ ) {
             int eventIndex = m_channels[ i + m_startChannel ].OutputChannel;
-            m_channelColors[ eventIndex ] = m_channels[ i + m_startChannel ].Color;
+            m_channelColors[ eventIndex ] = m_channels[ i ].Color;
          }
 		}
 
