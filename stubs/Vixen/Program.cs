@@ -84,7 +84,7 @@ namespace Vixen
 
             List<byte[]> frames = File.ReadAllLines(args[2]).Where(l => l.Trim().Length > 0)
                 .Select(l => l.Split(',').Select(v => Convert.ToByte(v.Trim())).ToArray()).ToList();
-            if (plugIn.Startup() == null || system.LastForm == null) return 0;
+            if (plugIn.Startup() == null) return 0;
 
             int frame = 0;
             Timer timer = new Timer { Interval = 100 };
