@@ -31,6 +31,8 @@ namespace BlitzenPreview.UI {
 			this.pictureBoxCanvas = new System.Windows.Forms.PictureBox();
 			this.labelChannels = new System.Windows.Forms.Label();
 			this.textBoxFilter = new System.Windows.Forms.TextBox();
+			this.comboBoxChannelOrder = new System.Windows.Forms.ComboBox();
+			this.checkBoxGroupByColor = new System.Windows.Forms.CheckBox();
 			this.listBoxChannels = new System.Windows.Forms.ListBox();
 			this.buttonAssign = new System.Windows.Forms.Button();
 			this.buttonRemove = new System.Windows.Forms.Button();
@@ -130,14 +132,40 @@ namespace BlitzenPreview.UI {
 			this.textBoxFilter.TabIndex = 7;
 			this.textBoxFilter.TextChanged += new System.EventHandler(this.textBoxFilter_TextChanged);
 			// 
+			// comboBoxChannelOrder
+			// 
+			this.comboBoxChannelOrder.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+			this.comboBoxChannelOrder.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+			this.comboBoxChannelOrder.Items.AddRange(new object[] {
+			"Profile order",
+			"Name A-Z",
+			"Name Z-A"});
+			this.comboBoxChannelOrder.Location = new System.Drawing.Point(830, 54);
+			this.comboBoxChannelOrder.Name = "comboBoxChannelOrder";
+			this.comboBoxChannelOrder.Size = new System.Drawing.Size(96, 21);
+			this.comboBoxChannelOrder.TabIndex = 20;
+			this.comboBoxChannelOrder.SelectedIndexChanged += new System.EventHandler(this.comboBoxChannelOrder_SelectedIndexChanged);
+			// 
+			// checkBoxGroupByColor
+			// 
+			this.checkBoxGroupByColor.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+			this.checkBoxGroupByColor.AutoSize = true;
+			this.checkBoxGroupByColor.Location = new System.Drawing.Point(932, 56);
+			this.checkBoxGroupByColor.Name = "checkBoxGroupByColor";
+			this.checkBoxGroupByColor.Size = new System.Drawing.Size(98, 17);
+			this.checkBoxGroupByColor.TabIndex = 21;
+			this.checkBoxGroupByColor.Text = "Group by colour";
+			this.checkBoxGroupByColor.UseVisualStyleBackColor = true;
+			this.checkBoxGroupByColor.CheckedChanged += new System.EventHandler(this.checkBoxGroupByColor_CheckedChanged);
+			// 
 			// listBoxChannels
 			// 
 			this.listBoxChannels.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
 			this.listBoxChannels.DisplayMember = "Name";
-			this.listBoxChannels.Location = new System.Drawing.Point(830, 54);
+			this.listBoxChannels.Location = new System.Drawing.Point(830, 81);
 			this.listBoxChannels.Name = "listBoxChannels";
 			this.listBoxChannels.SelectionMode = System.Windows.Forms.SelectionMode.MultiExtended;
-			this.listBoxChannels.Size = new System.Drawing.Size(200, 238);
+			this.listBoxChannels.Size = new System.Drawing.Size(200, 212);
 			this.listBoxChannels.TabIndex = 8;
 			// 
 			// buttonAssign
@@ -275,6 +303,8 @@ namespace BlitzenPreview.UI {
 			this.Controls.Add(this.buttonRemove);
 			this.Controls.Add(this.buttonAssign);
 			this.Controls.Add(this.listBoxChannels);
+			this.Controls.Add(this.checkBoxGroupByColor);
+			this.Controls.Add(this.comboBoxChannelOrder);
 			this.Controls.Add(this.textBoxFilter);
 			this.Controls.Add(this.labelChannels);
 			this.Controls.Add(this.pictureBoxCanvas);
@@ -305,6 +335,8 @@ namespace BlitzenPreview.UI {
 		private System.Windows.Forms.PictureBox pictureBoxCanvas;
 		private System.Windows.Forms.Label labelChannels;
 		private System.Windows.Forms.TextBox textBoxFilter;
+		private System.Windows.Forms.ComboBox comboBoxChannelOrder;
+		private System.Windows.Forms.CheckBox checkBoxGroupByColor;
 		private System.Windows.Forms.ListBox listBoxChannels;
 		private System.Windows.Forms.Button buttonAssign;
 		private System.Windows.Forms.Button buttonRemove;

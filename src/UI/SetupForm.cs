@@ -6,6 +6,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -66,6 +67,7 @@ namespace BlitzenPreview.UI {
 
 			m_channelBinding = new CollectionBinding<Channel>(channels);
 			listBoxChannels.DataSource = m_channelBinding;
+			comboBoxChannelOrder.SelectedIndex = 0;
 			foreach (IShape shape in shapes) {
 				shape.ShapePropertyChanged += RedrawCanvas;
 			}
@@ -221,6 +223,18 @@ namespace BlitzenPreview.UI {
 
 		private void textBoxFilter_TextChanged(object sender, EventArgs e) {
 			m_channelBinding.Filter(textBoxFilter.Text);
+		}
+
+		private void comboBoxChannelOrder_SelectedIndexChanged(object sender, EventArgs e) {
+			if (comboBoxChannelOrder.SelectedIndex == 0) m_channelBinding.ClearSort();
+			else m_channelBinding.Sort(comboBoxChannelOrder.SelectedIndex == 1 ? ListSortDirection.Ascending : ListSortDirection.Descending);
+			// the last transform added orders the list, so grouping goes after the new sort to stay outermost
+			if (checkBoxGroupByColor.Checked) m_channelBinding.GroupByColor();
+		}
+
+		private void checkBoxGroupByColor_CheckedChanged(object sender, EventArgs e) {
+			if (checkBoxGroupByColor.Checked) m_channelBinding.GroupByColor();
+			else m_channelBinding.ClearGroupByColor();
 		}
 
 		private void buttonAssign_Click(object sender, EventArgs e) {

@@ -152,5 +152,24 @@ namespace BlitzenPreview.Tests
 
             Assert.Empty(Assert.Single(ShapesOf(Initialize(node))).AssignedChannels);
         }
+
+        [Fact]
+        public void ChannelListSortsByNameGroupsByColourKeepsThatOrderUnderAFilterAndReturnsToTheProfilesOrder()
+        {
+            Setup(Initialize(SetupNode()), form => {
+                var channels = Find<ListBox>(form, "listBoxChannels");
+                string[] Shown() => channels.Items.Cast<Vixen.Channel>().Select(c => c.Name).ToArray();
+                Find<ComboBox>(form, "comboBoxChannelOrder").SelectedIndex = 2;
+                Assert.Equal(new[] { "Tree Red", "Tree Blue", "Roof Red", "Roof Green" }, Shown());
+                Find<CheckBox>(form, "checkBoxGroupByColor").Checked = true;
+                Assert.Equal(new[] { "Tree Blue", "Roof Green", "Tree Red", "Roof Red" }, Shown());
+                Find<TextBox>(form, "textBoxFilter").Text = "roof";
+                Assert.Equal(new[] { "Roof Green", "Roof Red" }, Shown());
+                Find<ComboBox>(form, "comboBoxChannelOrder").SelectedIndex = 0;
+                Find<CheckBox>(form, "checkBoxGroupByColor").Checked = false;
+                Find<TextBox>(form, "textBoxFilter").Text = "";
+                Assert.Equal(new[] { "Roof Red", "Roof Green", "Tree Red", "Tree Blue" }, Shown());
+            }, DialogResult.Cancel);
+        }
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.ComponentModel;
+using System.Drawing;
 using System.Linq;
 using System.Reflection;
 
@@ -305,28 +306,31 @@ namespace BlitzenPreview.Common.SearchableBindingList
         }
 
         /// <summary>
-        /// Applies a 'contains' filter to the Name property of the items in the backing source collection and populates _sortIndexes on a match
+        /// Applies a 'contains' filter to the Name property of the items that _sortIndexes holds and keeps those that match, in their order
         /// </summary>
         /// <param name="text">Actual text to apply to filter properties.</param>
         private void ApplyFilter(string text)
         {
-            //Keeps the indices of all items whose 'Name' property contains the text (case-insensitive)
-            m_sortIndexes = Enumerable.Range(0, m_source.Count).Where(i => ((m_source[i].GetType().GetProperty("Name").GetValue(m_source[i], null) as string).ToLower().Contains(text.ToLower()))).ToList();
+            //Keeps the current indices of the items whose 'Name' property contains the text (case-insensitive)
+            m_sortIndexes = m_sortIndexes.Where(i => ((m_source[i].GetType().GetProperty("Name").GetValue(m_source[i], null) as string).ToLower().Contains(text.ToLower()))).ToList();
         }
 
         /// <summary>
-        /// Applies a groupby color (not yet implemented)
+        /// Applies a groupby color: orders _sortIndexes by the Color property of their items, keeping their order within a color
         /// </summary>
         private void ApplyGroupByColor()
         {
+            m_sortIndexes = m_sortIndexes.OrderBy(i => ((Color)m_source[i].GetType().GetProperty("Color").GetValue(m_source[i], null)).ToArgb()).ToList();
         }
 
         /// <summary>
-        /// Applies a sort in the given direction (not yet implemented)
+        /// Applies a sort in the given direction: orders _sortIndexes by the Name property of their items
         /// </summary>
         /// <param name="direction"></param>
         private void ApplySort(ListSortDirection direction)
         {
+            Func<int, string> name = i => m_source[i].GetType().GetProperty("Name").GetValue(m_source[i], null) as string;
+            m_sortIndexes = (direction == ListSortDirection.Ascending ? m_sortIndexes.OrderBy(name) : m_sortIndexes.OrderByDescending(name)).ToList();
         }
 
         /// <summary>
