@@ -312,7 +312,7 @@ namespace BlitzenPreview.Common.SearchableBindingList
         private void ApplyFilter(string text)
         {
             //Keeps the current indices of the items whose 'Name' property contains the text (case-insensitive)
-            m_sortIndexes = m_sortIndexes.Where(i => ((m_source[i].GetType().GetProperty("Name").GetValue(m_source[i], null) as string).ToLower().Contains(text.ToLower()))).ToList();
+            m_sortIndexes = m_sortIndexes.Where(i => ((PropertyValue(i, "Name") as string).ToLower().Contains(text.ToLower()))).ToList();
         }
 
         /// <summary>
@@ -320,7 +320,7 @@ namespace BlitzenPreview.Common.SearchableBindingList
         /// </summary>
         private void ApplyGroupByColor()
         {
-            m_sortIndexes = m_sortIndexes.OrderBy(i => ((Color)m_source[i].GetType().GetProperty("Color").GetValue(m_source[i], null)).ToArgb()).ToList();
+            m_sortIndexes = m_sortIndexes.OrderBy(i => ((Color)PropertyValue(i, "Color")).ToArgb()).ToList();
         }
 
         /// <summary>
@@ -329,8 +329,16 @@ namespace BlitzenPreview.Common.SearchableBindingList
         /// <param name="direction"></param>
         private void ApplySort(ListSortDirection direction)
         {
-            Func<int, string> name = i => m_source[i].GetType().GetProperty("Name").GetValue(m_source[i], null) as string;
+            Func<int, string> name = i => PropertyValue(i, "Name") as string;
             m_sortIndexes = (direction == ListSortDirection.Ascending ? m_sortIndexes.OrderBy(name) : m_sortIndexes.OrderByDescending(name)).ToList();
+        }
+
+        /// <summary>
+        /// Reads the named property of the source item at the index by reflection
+        /// </summary>
+        private object PropertyValue(int index, string propertyName)
+        {
+            return m_source[index].GetType().GetProperty(propertyName).GetValue(m_source[index], null);
         }
 
         /// <summary>
