@@ -270,6 +270,11 @@ namespace BlitzenPreview.Shapes
 
 		private void RemakeBulbPaths()
 		{
+			if (m_bulbPaths != null) {
+				foreach (var path in m_bulbPaths.Values) {
+					path.Dispose();
+				}
+			}
 			m_bulbPaths = new Dictionary<int, GraphicsPath>();
 			foreach (var channel in AssignedChannels) {
 				m_bulbPaths.Add(channel, new GraphicsPath());

@@ -13,13 +13,16 @@ namespace BlitzenPreview.Shapes
 		{
 			var r = GetRectF(start, end, orderHorizontal);
 			if (Math.Abs(r.Width) < Math.Abs(r.Height)) {
-				r.Height = r.Width;
+				r.Height = r.Width = Math.Abs(r.Width);
 			}
 			else {
-				r.Width = r.Height;
+				r.Width = r.Height = Math.Abs(r.Height);
 			}
 			if (end.X < start.X) {
 				r.X = start.X - r.Width;
+			}
+			if (!orderHorizontal && end.Y < start.Y) {
+				r.Y = start.Y - r.Height;
 			}
 			return r;
 		}

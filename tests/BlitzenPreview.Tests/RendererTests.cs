@@ -46,5 +46,47 @@ namespace BlitzenPreview.Tests
             Assert.True(shape.HitTest(new Point(194, 168), size));
             Assert.False(shape.HitTest(new Point(194, 190), size));
         }
+
+        [Theory]
+        [InlineData(typeof(ArchRenderer))]
+        [InlineData(typeof(ShootingPostRenderer))]
+        public void SegmentsWiderThanTheAssignedChannelsStillLightEachChannel(Type rendererType)
+        {
+            var renderer = (IShapeRenderer)Activator.CreateInstance(rendererType);
+            rendererType.GetProperty("ChannelsPerSegment").SetValue(renderer, 4);
+            var shape = new GenericShape(renderer, new PointF(0.2f, 0.6f), new PointF(0.6f, 0.2f));
+            shape.AssignChannels(new List<int> { 0, 1, 2 });
+
+            var paths = shape.GetScaledBulbs(4, 0, new Size(500, 500));
+
+            Assert.All(new[] { 0, 1, 2 }, c => Assert.True(paths[c].PointCount > 0, rendererType.Name + " channel " + c));
+        }
+
+        [Fact]
+        public void WreathDraggedUpAndLeftLiesInTheSquareBetweenItsStartAndEnd()
+        {
+            var shape = new GenericShape(new WreathRenderer(), new PointF(0.6f, 0.6f), new PointF(0.3f, 0.2f));
+            shape.AssignChannels(new List<int> { 0 });
+
+            var bulbs = shape.GetScaledBulbs(4, 0, new Size(500, 500))[0];
+
+            Assert.True(bulbs.PointCount > 0);
+            var square = new RectangleF(150, 150, 150, 150);
+            square.Inflate(1, 1);
+            Assert.True(square.Contains(bulbs.GetBounds()), bulbs.GetBounds().ToString());
+        }
+
+        [Fact]
+        public void RectangleColumnsGoOnWithTheChannelAfterTheColumnBefore()
+        {
+            var shape = new GenericShape(new RectangleRenderer(), new PointF(0.2f, 0.2f), new PointF(0.6f, 0.6f));
+            shape.AssignChannels(new List<int> { 0, 1, 2 });
+
+            var paths = shape.GetScaledBulbs(4, 0, new Size(500, 500));
+
+            // 49 bulbs fit a column, so the second column's top bulb takes the channel after the first's
+            Assert.Equal(0, paths.Single(p => p.Value.IsVisible(102, 102)).Key);
+            Assert.Equal(1, paths.Single(p => p.Value.IsVisible(106, 102)).Key);
+        }
     }
 }

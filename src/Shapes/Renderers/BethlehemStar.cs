@@ -38,7 +38,10 @@ namespace BlitzenPreview.Shapes.Renderers
 			
 			rect = SetRatio(rect);
 
-			g.DrawPath(pen, GetFullPath(rect));
+			var path = GetFullPath(rect);
+			g.DrawPath(pen, path);
+			path.Dispose();
+			pen.Dispose();
 		}
 
 		public void GetScaledBulbs(PointF start, PointF end, Dictionary<int, GraphicsPath> paths, IShapeLayout layout, ShapeCacheState cacheState)
@@ -86,7 +89,10 @@ namespace BlitzenPreview.Shapes.Renderers
 		{
 			var rect = ShapesCommon.GetRectF(start, end, true);
 			rect = SetRatio(rect);
-			return GetFullPath(rect).IsVisible(p);
+			var path = GetFullPath(rect);
+			bool hit = path.IsVisible(p);
+			path.Dispose();
+			return hit;
 		}
 
 		public void Save(XmlNode node)
@@ -124,6 +130,8 @@ namespace BlitzenPreview.Shapes.Renderers
 			tm.Translate(rect.X, rect.Y);
 			path.Transform(m);
 			path.Transform(tm);
+			m.Dispose();
+			tm.Dispose();
 			return path;
 		}
 

@@ -73,6 +73,7 @@ namespace BlitzenPreview.Shapes.Renderers
             {
                 g.DrawLine(pen, basePoints[i], center);
             }
+            pen.Dispose();
         }
 
         public void GetScaledBulbs(PointF start, PointF end, Dictionary<int, GraphicsPath> paths, IShapeLayout layout, ShapeCacheState cacheState)
@@ -105,7 +106,9 @@ namespace BlitzenPreview.Shapes.Renderers
             GraphicsPath path = new GraphicsPath();
             path.AddPolygon(m_triangle.ToArray());
             path.CloseFigure();
-            return path.IsVisible(p);
+            bool hit = path.IsVisible(p);
+            path.Dispose();
+            return hit;
         }
 
         public void Save(XmlNode node)
@@ -276,7 +279,8 @@ namespace BlitzenPreview.Shapes.Renderers
             float radius = rect.Width / 2;
             float circumference = (float)(2 * radius * Math.PI / 2);
             int totalBulbsThatFit = (int)(circumference / (layout.Bulbsize));
-            int groups = paths.Count / ChannelsPerSegment; //Number of bulb groups (line segments) that are assigned channels to them
+            int channelsPerSegment = Math.Min(ChannelsPerSegment, paths.Count); //a segment can't use more channels than are assigned
+            int groups = paths.Count / channelsPerSegment; //Number of bulb groups (line segments) that are assigned channels to them
             int bulbsInGroup = totalBulbsThatFit / groups;
             if (bulbsInGroup < 1)
                 bulbsInGroup = 1;
@@ -308,9 +312,9 @@ namespace BlitzenPreview.Shapes.Renderers
                     int index = i * bulbsInGroup + channelIndex;
                     point = ShapesCommon.PointOnCircle(radius, origin, (index * angleStepFloat) + (angleStepFloat / 2));
                     if (m_isLeftToRight) //reverse direction
-                        pathIndex = paths.Count - ((i * ChannelsPerSegment) + (channelIndex % ChannelsPerSegment)) - 1;
+                        pathIndex = paths.Count - ((i * channelsPerSegment) + (channelIndex % channelsPerSegment)) - 1;
                     else
-                        pathIndex = (i * ChannelsPerSegment) + (channelIndex % ChannelsPerSegment);
+                        pathIndex = (i * channelsPerSegment) + (channelIndex % channelsPerSegment);
                     paths[keys[pathIndex]].AddEllipse(point.X - layout.Bulbsize / 2, point.Y - layout.Bulbsize / 2,
                                                         layout.Bulbsize, layout.Bulbsize);
                 }
@@ -424,7 +428,9 @@ namespace BlitzenPreview.Shapes.Renderers
         public void Draw(Graphics g, PointF start, PointF end, Color color, IShapeLayout layout, ShapeCacheState cacheState)
         {
             Pen pen = new Pen(color);
-            g.DrawPath(pen, GetGraphicsPath(start, end));
+            GraphicsPath path = GetGraphicsPath(start, end);
+            g.DrawPath(pen, path);
+            path.Dispose();
             pen.Dispose();
         }
 
@@ -473,6 +479,7 @@ namespace BlitzenPreview.Shapes.Renderers
             GraphicsPath path = GetGraphicsPath(start, end);
             path.Widen(pen);
             bool hit = path.IsOutlineVisible(p, pen);
+            path.Dispose();
             pen.Dispose();
             return hit;
         }
@@ -601,6 +608,7 @@ namespace BlitzenPreview.Shapes.Renderers
             path.AddLine(start, end);
             Pen pen = new Pen(Color.White, (float)(layout.Bulbsize * 2));
             bool hit = path.IsOutlineVisible(p, pen);
+            path.Dispose();
             pen.Dispose();
             return hit;
         }
@@ -674,7 +682,7 @@ namespace BlitzenPreview.Shapes.Renderers
             {
                 if (remainingKeysCount == layout.AssignedChannels.Count())
                     remainingKeysCount = 0;
-                ShapesCommon.RenderLineBulbs(paths, start2, end2, layout.Bulbsize, layout.BulbSeparation, remainingKeysCount);
+                remainingKeysCount = ShapesCommon.RenderLineBulbs(paths, start2, end2, layout.Bulbsize, layout.BulbSeparation, remainingKeysCount);
                 start2 += incrementSize;
                 end2 += incrementSize;
             }

@@ -68,7 +68,9 @@ namespace BlitzenPreview.Shapes.Renderers
 			double lineLength = end.DistanceFrom(start);
 			// Get the maximum amount of channels to use, to prevent overlaps since its constant length and not equal spacing
 			int bulbsThatFit = (int)(lineLength / layout.Bulbsize);
-			int segments = paths.Count / ChannelsPerSegment;
+			// a segment can't use more channels than are assigned
+			int channelsPerSegment = Math.Min(ChannelsPerSegment, paths.Count);
+			int segments = paths.Count / channelsPerSegment;
 			int[] orderedChannels = paths.Keys.ToArray();
 			int numPerSegment = bulbsThatFit / segments;
 			if (numPerSegment < 1)
@@ -90,7 +92,7 @@ namespace BlitzenPreview.Shapes.Renderers
 				for (int i = 0; i < numPerSegment; i++)
 				{
 					p = BMath.PointFOnLineAt(start, end, location);
-					index = segment * ChannelsPerSegment + i % ChannelsPerSegment;
+					index = segment * channelsPerSegment + i % channelsPerSegment;
 					paths[orderedChannels[index]].AddEllipse(p.X - layout.Bulbsize / 2, p.Y - layout.Bulbsize / 2, layout.Bulbsize, layout.Bulbsize);
 					// offset to the next position by both the gap width and the full size of a bulb
 					location += layout.Bulbsize + separation;
@@ -106,6 +108,7 @@ namespace BlitzenPreview.Shapes.Renderers
 			path.AddLine(start, end);
 			Pen hitpen = new Pen(Color.White, layout.Bulbsize * 2);
 			bool hit = path.IsOutlineVisible(p, hitpen);
+			path.Dispose();
 			hitpen.Dispose();
 			return hit;
 		}

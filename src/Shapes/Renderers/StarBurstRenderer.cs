@@ -55,6 +55,11 @@ namespace BlitzenPreview.Shapes.Renderers
 			GraphicsPath path = GetSolidShapePath(start, end, layout.AssignedChannels.Count());
 			Pen p = new Pen(color);
 			g.DrawPath(p, path);
+			p.Dispose();
+			if (m_gpHitTest != null)
+			{
+				m_gpHitTest.Dispose();
+			}
 			m_gpHitTest = path;
 		}
 
@@ -75,10 +80,13 @@ namespace BlitzenPreview.Shapes.Renderers
 				for (int j = 0; j < points.Length - 1; j++)
 				{
 					p.StartFigure();
-					p.AddPath(GetBulbsOnLine(points[j], points[j + 1], layout.Bulbsize, layout.BulbSeparation), false);
+					GraphicsPath line = GetBulbsOnLine(points[j], points[j + 1], layout.Bulbsize, layout.BulbSeparation);
+					p.AddPath(line, false);
+					line.Dispose();
 					p.CloseFigure();
 				}
 
+				paths[ids[i - 1]].Dispose();
 				paths[ids[i - 1]] = p;
 				radius -= m_dRadius;
 
@@ -99,7 +107,9 @@ namespace BlitzenPreview.Shapes.Renderers
 				return m_gpHitTest.IsVisible(p);
 			}
 			GraphicsPath path = GetSolidShapePath(start, end, layout.AssignedChannels.Count());
-			return path.IsVisible(p);
+			bool hit = path.IsVisible(p);
+			path.Dispose();
+			return hit;
 		}
 
 		///<inheritdoc/>
@@ -131,7 +141,11 @@ namespace BlitzenPreview.Shapes.Renderers
 		public int SpokeCount
 		{
 			get => m_spokeCount;
-			set => m_spokeCount = value;
+			set
+			{
+				m_spokeCount = value;
+				m_dAngle = 360f / m_spokeCount;
+			}
 		}
 
 		//Helper Methods
@@ -177,7 +191,7 @@ namespace BlitzenPreview.Shapes.Renderers
 			for (int i = 0; i < spokeCount; i++)
 			{
 				points[i * 2] = PointOnCircle(outerRadius, origin, (i * angle) - 90);
-				points[i * 2 + 1] = PointOnCircle(innerRadius, origin, (i * angle) - 90 + 36);
+				points[i * 2 + 1] = PointOnCircle(innerRadius, origin, (i * angle) - 90 + angle / 2);
 			}
 			points[points.Length - 1] = points[0];
 			return points;

@@ -102,7 +102,9 @@ namespace BlitzenPreview.Shapes.Renderers
 			GraphicsPath path = new GraphicsPath();
 			path.AddPolygon(m_triangle.ToArray());
 			path.CloseFigure();
-			return path.IsVisible(p);
+			bool hit = path.IsVisible(p);
+			path.Dispose();
+			return hit;
 		}
 
 		///<inheritdoc/>

@@ -71,7 +71,7 @@ namespace BlitzenPreview.Shapes.Renderers
 			PointF center = new PointF(sq.X + sq.Width / 2, sq.Y + sq.Height / 2);
 			int wreathBulbs = m_wreathWidth / layout.Bulbsize;
 
-			GraphicsPath gp = new GraphicsPath();
+			GraphicsPath gp;
 			List<int> keys = paths.Keys.ToList();
 			for (int wreathRing = 0; wreathRing < wreathBulbs; wreathRing++)
 			{
