@@ -140,7 +140,8 @@ namespace BlitzenPreview {
          byte[] bytes = Convert.FromBase64String( m_setupNode.SelectSingleNode( "BackgroundImage" ).InnerText );
          if( bytes.Length != 0 ) {
             MemoryStream strm = new MemoryStream( bytes );
-            s.OriginalImage = new System.Drawing.Bitmap( strm );
+            // a bitmap reads its stream for as long as it lives, so keep a copy that doesn't need it
+            using( var streamImage = new System.Drawing.Bitmap( strm ) ) s.OriginalImage = new System.Drawing.Bitmap( streamImage );
             // close the output stream
             strm.Dispose();
          }

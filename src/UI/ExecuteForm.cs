@@ -62,10 +62,11 @@ namespace BlitzenPreview.UI {
          GetBulbs();
          SetBrightness( (float) (m_globalSettings.Brightness - 10.0f) / 10.0f );
 
-         m_channelColors = new Color[ m_channels.Count() - m_startChannel ];
-         for( int i = 0; i < m_channelColors.Count(); i++ ) {
+         // indexed by output channel, which runs over all of the channels
+         m_channelColors = new Color[ m_channels.Count() ];
+         for( int i = 0; i < m_channels.Count() - m_startChannel; i++ ) {
             int eventIndex = m_channels[ i + m_startChannel ].OutputChannel;
-            m_channelColors[ eventIndex ] = m_channels[ i ].Color;
+            m_channelColors[ eventIndex ] = m_channels[ i + m_startChannel ].Color;
          }
 		}
 
@@ -120,6 +121,7 @@ namespace BlitzenPreview.UI {
            
             if( b > 0 && m_graphicsPaths.ContainsKey( ( count ) ) ) {
                Color c = m_channelColors[ count ];
+               m_channelBrush.Dispose();
                m_channelBrush = new SolidBrush( Color.FromArgb( b, c.R, c.G, c.B ) );
                g.FillPath( m_channelBrush, m_graphicsPaths[ ( count ) ] );
             }
@@ -162,6 +164,8 @@ namespace BlitzenPreview.UI {
          imageAttributes.Dispose();
 
          m_backgroundImage = new Bitmap( copyImage );
+         // the image that this replaces is no longer shown
+         if( pictureBoxCanvas.BackgroundImage != null ) pictureBoxCanvas.BackgroundImage.Dispose();
          pictureBoxCanvas.BackgroundImage = m_backgroundImage;
          copyImage.Dispose();
       }

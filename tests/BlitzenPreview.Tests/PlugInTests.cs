@@ -63,9 +63,9 @@ namespace BlitzenPreview.Tests
             Assert.Equal("An updated preview for Vixen 2.x", plugIn.Description);
         }
 
-        static string RedLine(int bulbSize = 6) =>
+        static string RedLine(int bulbSize = 6, int channel = 0) =>
             "<Bulbsize>" + bulbSize + "</Bulbsize><Shapes><GenericShape><Start X=\"0.1\" Y=\"0.5\" /><End X=\"0.9\" Y=\"0.5\" />" +
-            "<Renderer>LineRenderer</Renderer><Channels><Channel>0</Channel></Channels></GenericShape></Shapes>";
+            "<Renderer>LineRenderer</Renderer><Channels><Channel>" + channel + "</Channel></Channels></GenericShape></Shapes>";
 
         /// <summary>Starts the preview through the host's ISystem, sends one event, and counts the canvas's red pixels.</summary>
         static int RedPixelsAfter(VixenInit plugIn, byte[] channelValues)
@@ -100,6 +100,11 @@ namespace BlitzenPreview.Tests
             Assert.Equal(0, RedPixelsAfter(Initialize(SetupNode(RedLine())), new byte[] { 0, 255, 255, 255 }));
 
             Assert.True(RedPixelsAfter(Initialize(SetupNode(RedLine(10))), new byte[] { 255, 0, 0, 0 }) > 2 * RedPixelsAfter(Initialize(SetupNode(RedLine(3))), new byte[] { 255, 0, 0, 0 }));
+
+            // a profile whose plug-in starts at the second channel lights its channels in their own colours
+            var fromSecond = SetupNode(RedLine(channel: 2));
+            fromSecond.Attributes["from"].Value = "2";
+            Assert.True(RedPixelsAfter(Initialize(fromSecond), new byte[] { 0, 0, 255, 0 }) > 100);
 
             string darkCurve = string.Join(",", Enumerable.Repeat(0, 256));
             Assert.Equal(0, RedPixelsAfter(Initialize(SetupNode(RedLine() + "<DimmingCurve>" + darkCurve + "</DimmingCurve>")), new byte[] { 255, 0, 0, 0 }));
