@@ -115,6 +115,12 @@ namespace BlitzenPreview.Common.SearchableBindingList
                 //Assign the new source
                 m_source = value;
 
+                //A null source is allowed: there is nothing to listen to or to list until SetSource is called again
+                if (m_source == null)
+                {
+                    return;
+                }
+
                 //Set the new source's collection changed value (not the current object)
                 m_source.CollectionChanged += SourceCollectionChanged;
 
@@ -168,7 +174,7 @@ namespace BlitzenPreview.Common.SearchableBindingList
         public object this[int index]
         {
             get { return m_currentItems[index]; }
-            set { m_currentItems[index] = (T)value; }
+            set { m_source[m_sortIndexes[index]] = (T)value; }
         }
 
         /// <summary>
@@ -454,7 +460,7 @@ namespace BlitzenPreview.Common.SearchableBindingList
         public int Add(object value)
         {
             m_source.Add((T)value);
-            return m_source.Count;
+            return m_sortIndexes.IndexOf(m_source.Count - 1);
         }
 
         public bool Contains(object value)
