@@ -75,7 +75,7 @@ namespace BlitzenPreview.Shapes.Renderers
 			int[] ids = paths.Keys.ToArray();
 			for (int i = count; i > 0; i--)
 			{
-				p = new GraphicsPath();
+				p = paths[ids[i - 1]];
 				PointF[] points = GetStarPoints(radius, innerRadius, center, m_spokeCount, m_dAngle);
 				for (int j = 0; j < points.Length - 1; j++)
 				{
@@ -86,8 +86,6 @@ namespace BlitzenPreview.Shapes.Renderers
 					p.CloseFigure();
 				}
 
-				paths[ids[i - 1]].Dispose();
-				paths[ids[i - 1]] = p;
 				radius -= m_dRadius;
 
 				if (radius < 5)
