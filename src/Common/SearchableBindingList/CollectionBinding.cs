@@ -454,7 +454,7 @@ namespace BlitzenPreview.Common.SearchableBindingList
         public void RemoveSort()
         {
             IsSorted = false;
-            RefreshSortIndexes();
+            ClearSort();
         }
 
         public int Add(object value)
