@@ -24,7 +24,7 @@ namespace BlitzenPreview.Common.SearchableBindingList
         private bool m_initialized = false;
 
         /// <summary>
-        /// This is the top-level collection (the one that stores all of the values in this collection.  If this was not supposed to use filtering, then this would be '_sourceCollection'.  Any changes made to _currentItems are mirrored in this collection (and the other way around as well, the _currentItems are only altered by changes to this collection).
+        /// This is the top-level collection (the one that stores all of the values in this collection.  If this was not supposed to use filtering, then this would be '_sourceCollection'.  Any changes made to m_currentItems are mirrored in this collection (and the other way around as well, the m_currentItems are only altered by changes to this collection).
         /// </summary>
         private ObservableCollection<T> m_source;
 
@@ -312,7 +312,7 @@ namespace BlitzenPreview.Common.SearchableBindingList
         }
 
         /// <summary>
-        /// Applies a 'contains' filter to the Name property of the items that _sortIndexes holds and keeps those that match, in their order
+        /// Applies a 'contains' filter to the Name property of the items that m_sortIndexes holds and keeps those that match, in their order
         /// </summary>
         /// <param name="text">Actual text to apply to filter properties.</param>
         private void ApplyFilter(string text)
@@ -322,7 +322,7 @@ namespace BlitzenPreview.Common.SearchableBindingList
         }
 
         /// <summary>
-        /// Applies a groupby color: orders _sortIndexes by the Color property of their items, keeping their order within a color
+        /// Applies a groupby color: orders m_sortIndexes by the Color property of their items, keeping their order within a color
         /// </summary>
         private void ApplyGroupByColor()
         {
@@ -330,7 +330,7 @@ namespace BlitzenPreview.Common.SearchableBindingList
         }
 
         /// <summary>
-        /// Applies a sort in the given direction: orders _sortIndexes by the Name property of their items
+        /// Applies a sort in the given direction: orders m_sortIndexes by the Name property of their items
         /// </summary>
         /// <param name="direction"></param>
         private void ApplySort(ListSortDirection direction)
@@ -363,14 +363,14 @@ namespace BlitzenPreview.Common.SearchableBindingList
         }
 
         /// <summary>
-        /// This goes through LINQ-modified _sortIndexes and then adds all items from the backing _sourceCollection into _currentItems
+        /// This goes through LINQ-modified m_sortIndexes and then adds all items from the backing m_source into m_currentItems
         /// </summary>
         /// <returns></returns>
         private List<T> CreateListFromSorts()
         {
             List<T> ret = new List<T>();
 
-            //Go through sorting indexes, and change order on indices directly (outside of the backing list - since that is two-way binded (would cause changes to propogate upwards) - however, since _currentItems is never notified of changes (one-way)) this is safe.
+            //Go through sorting indexes, and change order on indices directly (outside of the backing list - since that is two-way binded (would cause changes to propogate upwards) - however, since m_currentItems is never notified of changes (one-way)) this is safe.
             foreach (var index in m_sortIndexes)
             {
                 //Add each item to the front-end
