@@ -182,13 +182,13 @@ namespace BlitzenPreview.Shapes.Renderers
 		private RectangleF SetRatio(RectangleF rect)
 		{
 			//What is the smaller of the width and height?
-			var ratioWidth = (rect.Width / 4);
-			var ratioHeight = (rect.Height / 5);
+			var ratioWidth = (rect.Width / m_ratioW);
+			var ratioHeight = (rect.Height / m_ratioH);
 			if (ratioWidth < ratioHeight) {
-				rect.Height = (ratioWidth * 5);
+				rect.Height = (ratioWidth * m_ratioH);
 			}
 			else {
-				rect.Width = (ratioHeight * 4);
+				rect.Width = (ratioHeight * m_ratioW);
 			}
 			return rect;
 		}
@@ -201,13 +201,13 @@ namespace BlitzenPreview.Shapes.Renderers
 			get {
 				List<IPropertyData> d = new List<IPropertyData>();
 
-				var bsc = new StringPropertyData {
+				var name = new StringPropertyData {
 					DisplayText = "Name",
 					IsTitle = true,
 					GetValue = () => Name,
 					SetValue = x => Name = x
 				};
-				d.Add(bsc);
+				d.Add(name);
 				
 				return d.ToArray();
 			}
