@@ -40,7 +40,7 @@ namespace BlitzenPreview.Shapes
 			var rendererNode = Vixen.Xml.GetRequiredNode(node, "Renderer");
 			string rendererTypeName = $"BlitzenPreview.Shapes.Renderers.{rendererNode.InnerText}";
 			m_renderer = (IShapeRenderer)Activator.CreateInstance(Type.GetType(rendererTypeName), rendererNode);
-			m_renderer.NotifyOnPropertyChanged(new Action(() => NotifiedShapePropertyChanged()));
+			m_renderer.NotifyOnPropertyChanged(NotifiedShapePropertyChanged);
 
 			var assignedNode = Vixen.Xml.GetNodeAlways(node, "Channels");
 			m_bulbPaths = new Dictionary<int, GraphicsPath>();
@@ -59,7 +59,7 @@ namespace BlitzenPreview.Shapes
 			StartPoint = normalizedStart;
 			EndPoint = normalizedEnd;
 			m_renderer = renderer;
-			m_renderer.NotifyOnPropertyChanged(new Action(() => NotifiedShapePropertyChanged()));
+			m_renderer.NotifyOnPropertyChanged(NotifiedShapePropertyChanged);
 
 			m_bulbPaths = new Dictionary<int, GraphicsPath>();
 			m_layout = new ShapeLayout();
@@ -219,7 +219,7 @@ namespace BlitzenPreview.Shapes
 			genericNode.SerializePointF("Start", StartPoint);
 			genericNode.SerializePointF("End", EndPoint);
 
-			var rendererNode = Vixen.Xml.GetNodeAlways(genericNode, "Renderer", m_renderer.GetType().Name.ToString());
+			var rendererNode = Vixen.Xml.GetNodeAlways(genericNode, "Renderer", m_renderer.GetType().Name);
 			m_renderer.Save(rendererNode);
 
 			var assignedNode = Vixen.Xml.GetEmptyNodeAlways(genericNode, "Channels");

@@ -60,7 +60,7 @@ namespace BlitzenPreview.UI {
             pictureBoxCanvas.BackgroundImage = new Bitmap( m_globalSettings.OriginalImage );
          }
          GetBulbs();
-         SetBrightness( (float) (m_globalSettings.Brightness - 10.0f) / 10.0f );
+         SetBrightness( ( m_globalSettings.Brightness - 10.0f ) / 10.0f );
 
          // indexed by output channel, which runs over all of the channels
          m_channelColors = new Color[ m_channels.Count() ];

@@ -274,7 +274,7 @@ namespace BlitzenPreview.Shapes.Renderers
         public void GetScaledBulbs(PointF start, PointF end, Dictionary<int, GraphicsPath> paths, IShapeLayout layout, ShapeCacheState cacheState)
         {
             //determine if we are drawing left to right or right to left by looking at the start and end X positions
-            m_isLeftToRight = start.X < end.X ? true : false;
+            m_isLeftToRight = start.X < end.X;
             RectangleF rect = ShapesCommon.GetSquare(start, end, true);
             float radius = rect.Width / 2;
             float circumference = (float)(2 * radius * Math.PI / 2);
@@ -326,7 +326,7 @@ namespace BlitzenPreview.Shapes.Renderers
         public bool HitTest(PointF start, PointF end, Point p, IShapeLayout layout, ShapeCacheState cacheState)
         {
             GraphicsPath gp = new GraphicsPath();
-            Pen pen = new Pen(Color.White, (float)layout.Bulbsize);
+            Pen pen = new Pen(Color.White, layout.Bulbsize);
             int angle = -180;
             RectangleF rect = ShapesCommon.GetSquare(start, end, true);
             if (rect.Width < 1)
@@ -475,7 +475,7 @@ namespace BlitzenPreview.Shapes.Renderers
 
         public bool HitTest(PointF start, PointF end, Point p, IShapeLayout layout, ShapeCacheState cacheState)
         {
-            Pen pen = new Pen(Color.White, (float)layout.Bulbsize);
+            Pen pen = new Pen(Color.White, layout.Bulbsize);
             GraphicsPath path = GetGraphicsPath(start, end);
             path.Widen(pen);
             bool hit = path.IsOutlineVisible(p, pen);
@@ -592,7 +592,7 @@ namespace BlitzenPreview.Shapes.Renderers
 
         public void Draw(Graphics g, PointF start, PointF end, Color color, IShapeLayout layout, ShapeCacheState cacheState)
         {
-            Pen pen = new Pen(color, (float)layout.Weight);
+            Pen pen = new Pen(color, layout.Weight);
             g.DrawLine(pen, start, end);
             pen.Dispose();
         }
@@ -606,7 +606,7 @@ namespace BlitzenPreview.Shapes.Renderers
         {
             GraphicsPath path = new GraphicsPath();
             path.AddLine(start, end);
-            Pen pen = new Pen(Color.White, (float)(layout.Bulbsize * 2));
+            Pen pen = new Pen(Color.White, layout.Bulbsize * 2);
             bool hit = path.IsOutlineVisible(p, pen);
             path.Dispose();
             pen.Dispose();
