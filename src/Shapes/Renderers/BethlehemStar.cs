@@ -53,6 +53,7 @@ namespace BlitzenPreview.Shapes.Renderers
 			var inner = GetInner();
 			Transform(inner, rect);
 			var innerPoints = inner.PathPoints;
+			inner.Dispose();
 			var pathIndices = paths.Keys.ToArray();
 			int pIndex = 0;
 
@@ -64,6 +65,7 @@ namespace BlitzenPreview.Shapes.Renderers
 			var points = GetPoints();
 			Transform(points, rect);
 			var pPoints = points.PathPoints;
+			points.Dispose();
 			if (pIndex + 1 < pathIndices.Length)
 				pIndex++;
 
@@ -76,6 +78,7 @@ namespace BlitzenPreview.Shapes.Renderers
 			var burst = GetBursts();
 			Transform(burst, rect);
 			var bPoints = burst.PathPoints;
+			burst.Dispose();
 			if (pIndex + 1 < pathIndices.Length)
 				pIndex++;
 
@@ -124,14 +127,7 @@ namespace BlitzenPreview.Shapes.Renderers
 				path.AddLine(new PointF(burst[i], burst[i + 1]), new PointF(burst[i + 2], burst[i + 3]));
 			}
 
-			var m = new Matrix();
-			m.Scale(rect.Size.Width, rect.Size.Height);
-			var tm = new Matrix();
-			tm.Translate(rect.X, rect.Y);
-			path.Transform(m);
-			path.Transform(tm);
-			m.Dispose();
-			tm.Dispose();
+			Transform(path, rect);
 			return path;
 		}
 
@@ -177,6 +173,8 @@ namespace BlitzenPreview.Shapes.Renderers
 			tm.Translate(rect.X, rect.Y);
 			gp.Transform(m);
 			gp.Transform(tm);
+			m.Dispose();
+			tm.Dispose();
 		}
 
 		private RectangleF SetRatio(RectangleF rect)
